@@ -1,0 +1,103 @@
+namespace BelveTia.VelreRen.UnitTests
+{
+	/// <summary>
+	/// The resources are mainly just set random.
+	/// </summary>
+	public class TestInstances
+	{
+		public static int Huis
+		{
+			get
+			{
+				// Each property rebuilds the card and returns its encoded value, so equal
+				// definitions always give equal values.
+				KaartType huis = new KaartType
+				{
+					Naam = "huis",
+					Nodig = ResourceType.Waterval | ResourceType.Waterpomp | ResourceType.Huismaai,
+					Levert = ResourceType.Honing | ResourceType.Graas | ResourceType.Bijenhuis,
+					Zon = BeschikbaarType.nodig,
+					Schaduw = BeschikbaarType.levert,
+					Beschutting = BeschikbaarType.beide
+				};
+				return huis.GetKaart();
+			}
+		}
+
+		public static int SchikdraadWeide
+		{
+			get
+			{
+				KaartType schdraadweide = new KaartType
+				{
+					Naam = "schikdraadweide",
+					Nodig = ResourceType.Waterval | ResourceType.Graas | ResourceType.Waterpomp,
+					Levert = ResourceType.Klaver | ResourceType.Zout,
+					Wind = BeschikbaarType.levert
+				};
+				return schdraadweide.GetKaart();
+			}
+		}
+
+		public static int Windmolen
+		{
+			get
+			{
+				KaartType windmhuis1 = new KaartType
+				{
+					Naam = "windmolen",
+					Levert = ResourceType.Waterval,
+					Wind = BeschikbaarType.nodig
+				};
+				return windmhuis1.GetKaart();
+			}
+		}
+
+		public static int Waterpomp
+		{
+			get
+			{
+				KaartType waterpmp8 = new KaartType
+				{
+					Naam = "waterpomp",
+					Nodig = ResourceType.Waterval,
+					Levert = ResourceType.Waterpomp
+				};
+				return waterpmp8.GetKaart();
+			}
+		}
+
+		public static int Boomgaard
+		{
+			get
+			{
+				KaartType boomgard7 = new KaartType
+				{
+					Naam = "boomgaard",
+					Nodig = ResourceType.Mest | ResourceType.Insectenhotel | ResourceType.Zout,
+					Levert = ResourceType.Natuursteen | ResourceType.Bijenhuis | ResourceType.Huismaai,
+					Zon = BeschikbaarType.nodig,
+					Schaduw = BeschikbaarType.levert,
+					Beschutting = BeschikbaarType.beide
+				};
+				return boomgard7.GetKaart();
+			}
+		}
+
+		public static int Groentetuin
+		{
+			get
+			{
+				KaartType groentetn11 = new KaartType
+				{
+					Naam = "groentetuin",
+					Nodig = ResourceType.Mest | ResourceType.Insectenhotel | ResourceType.Zout | ResourceType.Waterpomp,
+					Levert = ResourceType.Natuursteen | ResourceType.Bijenhuis | ResourceType.Huismaai,
+					Zon = BeschikbaarType.nodig,
+					Beschutting = BeschikbaarType.nodig
+				};
+				return groentetn11.GetKaart();
+			}
+		}
+	}
+}
