@@ -39,7 +39,7 @@ namespace BelveTia.VelreRen.UnitTests
         [TestMethod]
         public void Create_lines_AreEqual()
         {
-            using(var sr = new StreamReader(@"D:\_pellevia\_BelveTia\VelreRen\Main\BelveTia.VelreRen.UnitTests\Input\Simple.ini"))
+            using(var sr = new StreamReader(Path.Combine(AppContext.BaseDirectory, "Input", "Simple.ini")))
             {
                 // The file is split on Environment.NewLine, so a file whose line endings differ
                 // from the platform's comes through as one line. The result of Create is never

@@ -10,7 +10,7 @@ namespace BelveTia.VelreRen.UnitTests
         [TestMethod]
         public void Create_SimpleIni_AreEqual()
         {
-            using (var sr = new StreamReader(@"D:\_devuser\_BelveTia\VelreRen\Main\BelveTia.VelreRen.UnitTests\Input\Simple.ini"))
+            using (var sr = new StreamReader(Path.Combine(System.AppContext.BaseDirectory, "Input", "Simple.ini")))
             {
                 // The file is split on Environment.NewLine only, so a file saved with other line
                 // endings arrives as fewer, longer lines; None keeps empty lines in the array.
@@ -23,7 +23,7 @@ namespace BelveTia.VelreRen.UnitTests
         [TestMethod]
         public void Create_TestSetIni_AreEqual()
         {
-            using (var sr = new StreamReader(@"D:\_devuser\_BelveTia\VelreRen\Main\BelveTia.VelreRen.UnitTests\Input\TestSet.ini"))
+            using (var sr = new StreamReader(Path.Combine(System.AppContext.BaseDirectory, "Input", "TestSet.ini")))
             {
                 var input = sr.ReadToEnd().Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 TuinInstructie[] instructies = TuinInstructie.Create(input);

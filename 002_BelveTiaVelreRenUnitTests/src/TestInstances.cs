@@ -14,8 +14,8 @@ namespace BelveTia.VelreRen.UnitTests
 				KaartType huis = new KaartType
 				{
 					Naam = "huis",
-					Nodig = ResourceType.Waterval | ResourceType.Waterpomp | ResourceType.Huismaai,
-					Levert = ResourceType.Honing | ResourceType.Graas | ResourceType.Bijenhuis,
+					Nodig = ResourceType.water | ResourceType.afvalwater | ResourceType.plantenresten,
+					Levert = ResourceType.nectar | ResourceType.voedsel | ResourceType.bevruchting,
 					Zon = BeschikbaarType.nodig,
 					Schaduw = BeschikbaarType.levert,
 					Beschutting = BeschikbaarType.beide
@@ -31,8 +31,8 @@ namespace BelveTia.VelreRen.UnitTests
 				KaartType schdraadweide = new KaartType
 				{
 					Naam = "schikdraadweide",
-					Nodig = ResourceType.Waterval | ResourceType.Graas | ResourceType.Waterpomp,
-					Levert = ResourceType.Klaver | ResourceType.Zout,
+					Nodig = ResourceType.water | ResourceType.voedsel | ResourceType.afvalwater,
+					Levert = ResourceType.stro | ResourceType.stroom,
 					Wind = BeschikbaarType.levert
 				};
 				return schdraadweide.GetKaart();
@@ -46,7 +46,7 @@ namespace BelveTia.VelreRen.UnitTests
 				KaartType windmhuis1 = new KaartType
 				{
 					Naam = "windmolen",
-					Levert = ResourceType.Waterval,
+					Levert = ResourceType.water,
 					Wind = BeschikbaarType.nodig
 				};
 				return windmhuis1.GetKaart();
@@ -60,8 +60,8 @@ namespace BelveTia.VelreRen.UnitTests
 				KaartType waterpmp8 = new KaartType
 				{
 					Naam = "waterpomp",
-					Nodig = ResourceType.Waterval,
-					Levert = ResourceType.Waterpomp
+					Nodig = ResourceType.water,
+					Levert = ResourceType.afvalwater
 				};
 				return waterpmp8.GetKaart();
 			}
@@ -74,8 +74,8 @@ namespace BelveTia.VelreRen.UnitTests
 				KaartType boomgard7 = new KaartType
 				{
 					Naam = "boomgaard",
-					Nodig = ResourceType.Mest | ResourceType.Insectenhotel | ResourceType.Zout,
-					Levert = ResourceType.Natuursteen | ResourceType.Bijenhuis | ResourceType.Huismaai,
+					Nodig = ResourceType.mest | ResourceType.plaagbestrijders | ResourceType.stroom,
+					Levert = ResourceType.afdak | ResourceType.bevruchting | ResourceType.plantenresten,
 					Zon = BeschikbaarType.nodig,
 					Schaduw = BeschikbaarType.levert,
 					Beschutting = BeschikbaarType.beide
@@ -91,8 +91,8 @@ namespace BelveTia.VelreRen.UnitTests
 				KaartType groentetn11 = new KaartType
 				{
 					Naam = "groentetuin",
-					Nodig = ResourceType.Mest | ResourceType.Insectenhotel | ResourceType.Zout | ResourceType.Waterpomp,
-					Levert = ResourceType.Natuursteen | ResourceType.Bijenhuis | ResourceType.Huismaai,
+					Nodig = ResourceType.mest | ResourceType.plaagbestrijders | ResourceType.stroom | ResourceType.afvalwater,
+					Levert = ResourceType.afdak | ResourceType.bevruchting | ResourceType.plantenresten,
 					Zon = BeschikbaarType.nodig,
 					Beschutting = BeschikbaarType.nodig
 				};

@@ -21,7 +21,7 @@ namespace BelveTia.VelreRen.UnitTests
 			using (StreamReader sr = new StreamReader(Path.Combine(dir, "output.ini")))
 			{
 				String resultstring = sr.ReadToEnd();
-				Assert.AreEqual(expOutput, resultstring);
+				Assert.AreEqual(expOutput.Replace("\r\n", "\n").Replace("\n", Environment.NewLine), resultstring);
 			}
 		}
 	}

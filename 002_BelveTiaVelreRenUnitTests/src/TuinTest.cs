@@ -39,7 +39,7 @@ namespace BelveTia.VelreRen.UnitTests
         public void SetHuis_4x3_AreEqual()
         {
             // Arrange
-            var tuin = new Tuin(height: 4, width: 3) { HuisX = 1, HuisY = 1 };
+            var tuin = new Tuin(x: 4, y: 3) { HuisX = 1, HuisY = 1 };
             // Act
             tuin.SetHuis(TestInstances.Huis);
             // Assert
@@ -82,7 +82,7 @@ namespace BelveTia.VelreRen.UnitTests
         public void UpdateScore_4x3_AreEqual()
         {
             // Arrange
-            var tuin = new Tuin(height: 4, width: 3) { HuisX = 1, HuisY = 1 };
+            var tuin = new Tuin(x: 4, y: 3) { HuisX = 1, HuisY = 1 };
             tuin.SetHuis(TestInstances.Huis);
             tuin.Raster[0, 0].Kaart = TestInstances.Windmolen;
             tuin.Raster[0, 1].Kaart = TestInstances.Waterpomp;
@@ -98,25 +98,25 @@ namespace BelveTia.VelreRen.UnitTests
             // DebugToString prints the grid column by column, not row by row: its first line is
             // column 0 from [0, 0] down to [3, 0], which is why the windmill at [0, 0] shows as
             // the first item of the last line.
-            var def = tuin.DebugToString();
+            var def = tuin.DebugToString().Replace(Environment.NewLine, "\r\n");
             Console.WriteLine(def);
             var expDef = "Score:0\r\n[schikdraadweide, 0][boomgaard, 0][boomgaard, 0][waterpomp, 0]\r\n[waterpomp, 0][huis, 0][huis, 0][boomgaard, 0]\r\n[windmolen, 0][boomgaard, 0][groentetuin, 0][boomgaard, 0]";
             Assert.AreEqual(expDef, def, "Before update.");
             // Act
             tuin.Raster[0, 0].UpdateScoreBurenAndSelf(tuin);
-            var now = tuin.DebugToString();
+            var now = tuin.DebugToString().Replace(Environment.NewLine, "\r\n");
             Console.WriteLine(now);
             var exp = "Score:9\r\n[schikdraadweide, 0][boomgaard, 0][boomgaard, 0][waterpomp, 0]\r\n[waterpomp, 1][huis, 8][huis, 0][boomgaard, 0]\r\n[windmolen, 0][boomgaard, 0][groentetuin, 0][boomgaard, 0]";
             Assert.AreEqual(exp, now, "After update [0, 0].");
             // Act
             tuin.Raster[0, 1].UpdateScoreBurenAndSelf(tuin);
-            now = tuin.DebugToString();
+            now = tuin.DebugToString().Replace(Environment.NewLine, "\r\n");
             Console.WriteLine(now);
             exp = "Score:10\r\n[schikdraadweide, 2][boomgaard, -1][boomgaard, 0][waterpomp, 0]\r\n[waterpomp, 1][huis, 8][huis, 0][boomgaard, 0]\r\n[windmolen, 0][boomgaard, 0][groentetuin, 0][boomgaard, 0]";
             Assert.AreEqual(exp, now, "After update [1, 0].");
             // Act
             tuin.UpdateScore();
-            now = tuin.DebugToString();
+            now = tuin.DebugToString().Replace(Environment.NewLine, "\r\n");
             Console.WriteLine(now);
             exp = "Score:14\r\n[schikdraadweide, 2][boomgaard, -1][boomgaard, 0][waterpomp, 0]\r\n[waterpomp, 1][huis, 8][huis, 0][boomgaard, 1]\r\n[windmolen, 0][boomgaard, 0][groentetuin, 2][boomgaard, 1]";
             Assert.AreEqual(exp, now, "After update all.");
@@ -125,13 +125,13 @@ namespace BelveTia.VelreRen.UnitTests
             tuin.Raster[2, 2].Kaart = TestInstances.Windmolen;
             tuin.Raster[0, 0].UpdateScoreBurenAndSelf(tuin);
             tuin.Raster[2, 2].UpdateScoreBurenAndSelf(tuin);
-            now = tuin.DebugToString();
+            now = tuin.DebugToString().Replace(Environment.NewLine, "\r\n");
             Console.WriteLine(now);
             exp = "Score:12\r\n[schikdraadweide, 2][boomgaard, -1][windmolen, -2][waterpomp, 1]\r\n[waterpomp, 0][huis, 8][huis, 0][boomgaard, 0]\r\n[boomgaard, 0][boomgaard, 1][groentetuin, 2][boomgaard, 1]";
             Assert.AreEqual(exp, now, "After switch.");
             // Act
             tuin.UpdateScore();
-            now = tuin.DebugToString();
+            now = tuin.DebugToString().Replace(Environment.NewLine, "\r\n");
             Console.WriteLine(now);
             exp = "Score:12\r\n[schikdraadweide, 2][boomgaard, -1][windmolen, -2][waterpomp, 1]\r\n[waterpomp, 0][huis, 8][huis, 0][boomgaard, 0]\r\n[boomgaard, 0][boomgaard, 1][groentetuin, 2][boomgaard, 1]";
             Assert.AreEqual(exp, now, "After switch All.");

@@ -66,7 +66,7 @@ namespace BelveTia.VelreRen.UnitTests
 			{
 				Aantal = 1,
 				Naam = "huistoevoer",
-				Levert = ResourceType.Waterval | ResourceType.Waterpomp | ResourceType.Huismaai
+				Levert = ResourceType.water | ResourceType.afvalwater | ResourceType.plantenresten
 			};
 
 			int huis = TestInstances.Huis;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IniParser;
+using IniParser.Model;
 using System.IO;
 
 namespace Tuintopia

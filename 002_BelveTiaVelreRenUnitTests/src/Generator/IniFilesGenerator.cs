@@ -132,7 +132,7 @@ namespace BelveTia.VelreRen.UnitTests.Generator
 			// About one card in eleven needs or supplies nothing.
 			if (rnd.Next() % 11 == 0)
 			{
-				return ResourceType.Niets;
+				return ResourceType.geen;
 			}
 
 			// Picks a resource combination of one to four bits from the table of allowed

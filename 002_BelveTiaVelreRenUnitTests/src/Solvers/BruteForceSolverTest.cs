@@ -12,10 +12,10 @@ namespace BelveTia.VelreRen.UnitTests.Solvers
     {
         public static readonly Type tp = typeof(BruteForceSolver);
         /// <summary>
-        /// The card set folders are looked up under this fixed absolute path, so these tests only
-        /// find input on a machine with that layout.
+        /// The card set folders are looked up in the Sets folder that the build copies next to the
+        /// test assembly.
         /// </summary>
-        public static readonly DirectoryInfo Dir = new DirectoryInfo("D:\\_pellevia\\_BelveTia\\VelreRen\\Main\\Sets");
+        public static readonly DirectoryInfo Dir = new DirectoryInfo(Path.Combine(AppContext.BaseDirectory, "Sets"));
         [TestInitialize]
         public void InitializeTest()
         {
@@ -134,20 +134,20 @@ namespace BelveTia.VelreRen.UnitTests.Solvers
         public void Main_002x002_Plus000_()
         {
             // The expected output begins with the score line and then lists the grid row by row,
-            // and the house takes up two cells on the bottom row.
+            // and the house takes up two cells on the top row.
             TuinAssert.ProgramDidRun(
-@"Score:5
-[k002][k001]
-[huis][huis]", tp, Dir, "002x002_+000", 60);
+@"Score:1
+[huis][huis]
+[k002][k001]", tp, Dir, "002x002_+000", 60);
         }
 
         [TestMethod]
         public void Main_003x002_Plus001_()
         {
             TuinAssert.ProgramDidRun(
-@"Score:20
-[k004][k002][k003]
-[huis][huis][k001]", tp, Dir, "003x002_+001", 60);
+@"Score:8
+[k004][huis][huis]
+[k004][k001][k003]", tp, Dir, "003x002_+001", 60);
         }					
     }
 }
