@@ -37,6 +37,8 @@ namespace BelveTia.VelreRen.Solvers {
         veldHuis.Kaart = VrijeKaarten.Dequeue();
       }
       DoneVrijeVelden[veldHuis.X, veldHuis.Y] = true;
+      // The house field is marked too, so a fill from the centre never places a card on it.
+      DoneVrijeVelden[this.Spel.Speelveld.HuisKaarten[0].X, this.Spel.Speelveld.HuisKaarten[0].Y] = true;
       
       // Breadth-first from the start field: direct neighbours go first and are marked, so no field
       // is queued twice.

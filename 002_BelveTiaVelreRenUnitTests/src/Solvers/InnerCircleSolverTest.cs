@@ -79,11 +79,11 @@ namespace BelveTia.VelreRen.UnitTests.Solvers
 		public void Main_005x004_Plus001_()
 		{
 			string resultString =
-				"Score:59\r\n" +
-				"[k008][huis][k006][k006][k006]\r\n" +
-				"[k008][k003][k007][k003][k008]\r\n" +
-				"[k005][k001][k008][k001][k002]\r\n" +
-				"[k004][k005][huis][k002][k002]";
+				"Score:57\r\n" +
+				"[k004][k006][k006][k006][k008]\r\n" +
+				"[k008][k001][k007][k003][k003]\r\n" +
+				"[k005][k001][k008][k008][k002]\r\n" +
+				"[k005][huis][huis][k002][k002]";
 			TuinAssert.ProgramDidRun(resultString, tp, Dir, "005x004_+001", 60);
 		}
 
