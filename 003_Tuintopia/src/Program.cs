@@ -71,6 +71,8 @@ namespace Tuintopia
             }
             PrintStatus(start_time, seed);
             Console.WriteLine("Done");
+            // Reads the best output.ini back and checks it against a fresh stock of cards.
+            TestSolution(ReadCards());
         }
 
         private static void PrintStatus(DateTime start_time, int seed)
