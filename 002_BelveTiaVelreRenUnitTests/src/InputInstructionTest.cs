@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace BelveTia.VelreRen.UnitTests
@@ -42,10 +43,13 @@ namespace BelveTia.VelreRen.UnitTests
             using(var sr = new StreamReader(Path.Combine(AppContext.BaseDirectory, "Input", "Simple.ini")))
             {
                 // The file is split on Environment.NewLine, so a file whose line endings differ
-                // from the platform's comes through as one line. The result of Create is never
-                // asserted.
+                // from the platform's comes through as one line. Blank lines and [speelveld] are
+                // dropped.
                 var lines = sr.ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
                 var instructions = TuinInstructie.Create(lines);
+                Assert.AreEqual("aantalveldenxas,aantalveldenyas,eerstehuisdeel,huis,aantal,input,output,vijver,aantal,input,output,zon",
+                    string.Join(",", instructions.Select(i => i.Naam)));
+                Assert.AreEqual(BeschikbaarType.nodig, instructions[11].Waarde);
             }
         }
     }

@@ -1,6 +1,7 @@
 namespace BelveTia.VelreRen.UnitTests
 {
     using System.IO;
+    using System.Linq;
 
     using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -17,6 +18,11 @@ namespace BelveTia.VelreRen.UnitTests
                 var input = sr.ReadToEnd().Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None);
                 TuinInstructie[] instructies = TuinInstructie.Create(input);
                 var spel = Spel.Create(instructies);
+
+                // The house stands on its two fields; the other cards once per aantal.
+                Assert.AreEqual("huis", Tuinkaart.Naam(spel.Speelveld.Raster[0, 0].Kaart));
+                Assert.AreEqual("huis", Tuinkaart.Naam(spel.Speelveld.Raster[1, 0].Kaart));
+                Assert.AreEqual("vijver,vijver", string.Join(",", spel.Kaarten.Select(Tuinkaart.Naam)));
             }
         }
 
@@ -29,9 +35,13 @@ namespace BelveTia.VelreRen.UnitTests
                 TuinInstructie[] instructies = TuinInstructie.Create(input);
                 var spel = Spel.Create(instructies);
 
-                // Places the second card on field [1, 2]; nothing is asserted, so this test only
-                // fails if creation or placement throws.
+                // Places the second card on field [1, 2].
                 spel.Speelveld.Raster[1, 2].Kaart = spel.Kaarten[1];
+
+                Assert.AreEqual("huis", Tuinkaart.Naam(spel.Speelveld.Raster[1, 0].Kaart));
+                Assert.AreEqual("huis", Tuinkaart.Naam(spel.Speelveld.Raster[2, 0].Kaart));
+                Assert.AreEqual(ResourceType.water | ResourceType.stroom, Tuinkaart.Nodig(spel.Speelveld.Raster[1, 0].Kaart));
+                Assert.AreEqual("vijver,vijver,vijver,windmolen,windmolen,boomgaard,boomgaard", string.Join(",", spel.Kaarten.Select(Tuinkaart.Naam)));
             }
         }
     }
