@@ -80,6 +80,15 @@ namespace BelveTia.VelreRen.UnitTests
 		}
 
 		[TestMethod]
+		public void GetResourceScore_SetsBovenDeLijst_AantalResources()
+		{
+			// Three high resources (1792 = bits 8, 9 and 10) and five resources (31) both score one
+			// point per shared resource.
+			Assert.AreEqual(3, Tuinkaart.GetResourceScore(1792, 1792 << 16));
+			Assert.AreEqual(5, Tuinkaart.GetResourceScore(31, 31 << 16));
+		}
+
+		[TestMethod]
 		public void GetZonzijdeScore_SchaduwNodigZonGeleverd_Min1()
 		{
 			KaartType schaduwNodig = new KaartType

@@ -127,6 +127,7 @@ namespace BelveTia.VelreRen.Solvers
                 if (Spel.Speelveld.Score > score)
                 {
                     // Bewaar de beste kaarten en meld de verbetering.
+                    this.Score = Spel.Speelveld.Score;
                     for (int i = 0; i < this.BesteKaarten.Length; i++)
                     {
                         this.BesteKaarten[i] = Spel.Speelveld.VrijeKaarten[i].Kaart;

@@ -73,6 +73,7 @@ namespace BelveTia.VelreRen.Solvers
                 return false;
             }
 
+            Score = Spel.Speelveld.Score;
             Ready = true;
             return true;
         }
@@ -112,10 +113,6 @@ namespace BelveTia.VelreRen.Solvers
                         int oldKaart = t.Kaart;
                         t.Kaart = kaart;
                         t.UpdateScoreBurenAndSelf(Spel.Speelveld);
-                        if (DateTime.Now > Einde)
-                        {
-                            break;
-                        }
                         if (Spel.Speelveld.Score > bestScore)
                         {
                             bestScore = Spel.Speelveld.Score;
@@ -140,6 +137,11 @@ namespace BelveTia.VelreRen.Solvers
                             VrijeKaarten.Enqueue(t.Kaart);
                             t.Kaart = oldKaart;
                             t.UpdateScoreBurenAndSelf(Spel.Speelveld);
+                        }
+                        // Stops only after the tried card is kept or returned, so no card is lost.
+                        if (DateTime.Now > Einde)
+                        {
+                            break;
                         }
                     }
 

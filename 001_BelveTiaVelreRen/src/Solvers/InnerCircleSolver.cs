@@ -70,6 +70,7 @@ namespace BelveTia.VelreRen.Solvers {
       }
 
       // Zijn er onderhand géén veranderingen aan te brengen - stop dan maar;
+      this.Score = this.Spel.Speelveld.Score;
       Ready = true;
       return true;
     }
@@ -218,8 +219,7 @@ namespace BelveTia.VelreRen.Solvers {
       }
     }
     private static Int32 GetResourceScore(Int32 kaart) {
-      // Ranks a card by the table values of its needed and supplied sets; throws as
-      // VraagtLevertMatch does for unlisted sets.
+      // Ranks a card by the table values of its needed and supplied sets.
       return Tuinkaart.VraagtLevertMatch[kaart & Tuinkaart.MaskResources] + Tuinkaart.VraagtLevertMatch[kaart >> 16 & Tuinkaart.MaskResources];
     }
     [ExcludeFromCodeCoverage]
