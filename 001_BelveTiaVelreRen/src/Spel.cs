@@ -41,9 +41,9 @@ namespace BelveTia.VelreRen {
       kaarten.AddRange(createKaart.GetKaarten());
 
       // Opslag: Huis + Overige kaarten.
-      res.Speelveld.SetHuis(kaarten.Single(kaart => Tuinkaart.Naam(kaart) == "huis"));
+      res.Speelveld.SetHuis(kaarten.Single(kaart => Tuinkaart.Naam(kaart) == Tuinkaart.NaamHuis));
       // Every other card is kept once per Aantal; these are the cards the solvers place.
-      res.Kaarten = kaarten.Where(kaart => Tuinkaart.Naam(kaart) != "huis").ToArray();
+      res.Kaarten = kaarten.Where(kaart => Tuinkaart.Naam(kaart) != Tuinkaart.NaamHuis).ToArray();
 
       return res;
     }

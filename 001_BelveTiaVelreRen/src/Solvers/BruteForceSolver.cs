@@ -80,7 +80,7 @@ namespace BelveTia.VelreRen.Solvers
             // Vul de array aan met lege plaatsjes.
             while (alleKaarten.Count < spel.Speelveld.VrijeKaarten.Length)
             {
-                alleKaarten.Add(0);
+                alleKaarten.Add(Tuinkaart.Leeg);
             }
 
             // Sorted ascending, which is the first permutation. NextPermutation then walks through

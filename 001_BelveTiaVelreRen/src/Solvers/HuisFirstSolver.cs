@@ -118,14 +118,14 @@ namespace BelveTia.VelreRen.Solvers
                             bestScore = Spel.Speelveld.Score;
                             // When a better card is kept, the card it replaced goes back into the
                             // queue; an empty field (0) puts nothing back.
-                            if (oldKaart != 0)
+                            if (oldKaart != Tuinkaart.Leeg)
                             {
                                 VrijeKaarten.Enqueue(oldKaart);
                             }
                         }
                         else if (Spel.Speelveld.Score == bestScore)
                         {
-                            if (oldKaart != 0)
+                            if (oldKaart != Tuinkaart.Leeg)
                             {
                                 VrijeKaarten.Enqueue(oldKaart);
                             }
@@ -243,7 +243,7 @@ namespace BelveTia.VelreRen.Solvers
         {
             // Both 11-bit halves of the card, bits 0 to 10 and 16 to 26, are used as indexes into
             // VraagtLevertMatch and summed.
-            return Tuinkaart.VraagtLevertMatch[kaart & 0x7FF] + Tuinkaart.VraagtLevertMatch[(kaart >> 16) & 0x7FF];
+            return Tuinkaart.VraagtLevertMatch[kaart & Tuinkaart.MaskResources] + Tuinkaart.VraagtLevertMatch[(kaart >> 16) & Tuinkaart.MaskResources];
         }
 
         [ExcludeFromCodeCoverage]

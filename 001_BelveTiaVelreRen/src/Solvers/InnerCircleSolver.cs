@@ -30,7 +30,7 @@ namespace BelveTia.VelreRen.Solvers {
       Tuinveld veldHuis = this.Spel.Speelveld.Raster[cntX >> 1, cntY >> 1];
 
       // Huis checken, deze moet in het midden liggen;
-      bool slaKaartieOver = Tuinkaart.Naam(veldHuis.Kaart) == "huis" || veldHuis.Buren.Any(b => Tuinkaart.Naam(b.Kaart) == "huis");
+      bool slaKaartieOver = Tuinkaart.Naam(veldHuis.Kaart) == Tuinkaart.NaamHuis || veldHuis.Buren.Any(b => Tuinkaart.Naam(b.Kaart) == Tuinkaart.NaamHuis);
       if (slaKaartieOver) {
         veldHuis = this.Spel.Speelveld.HuisKaarten[0];
       } else {

@@ -76,7 +76,7 @@ namespace BelveTia.VelreRen.Solvers
             // Vul de array aan met lege plaatsjes.
             while (alleKaarten.Count < spel.Speelveld.VrijeKaarten.Length)
             {
-                alleKaarten.Add(0);
+                alleKaarten.Add(Tuinkaart.Leeg);
             }
 
             this.KaartCount = alleKaarten.Count;
@@ -357,8 +357,8 @@ namespace BelveTia.VelreRen.Solvers
         {
             // The low 11 bits and bits 16 to 26 of a card each index VraagtLevertMatch. The upper
             // part counts twice. For example, lookups of 1 and 3 give 1 + (3 << 1) = 7.
-            return Tuinkaart.VraagtLevertMatch[kaart & 2047] +
-                (Tuinkaart.VraagtLevertMatch[(kaart >> 16) & 2047] << 1);
+            return Tuinkaart.VraagtLevertMatch[kaart & Tuinkaart.MaskResources] +
+                (Tuinkaart.VraagtLevertMatch[(kaart >> 16) & Tuinkaart.MaskResources] << 1);
         }
 
         #endregion
