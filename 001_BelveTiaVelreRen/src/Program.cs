@@ -14,9 +14,9 @@ namespace BelveTia.VelreRen
             var start = DateTime.Now;
 
 
-            // Get algoritmye
+            // Get algoritme
             var solver = args.Length == 0
-                ? (ISolver)new HibrideSolver()
+                ? new HibrideSolver()
                     : (ISolver)Activator.CreateInstance(
                         (from tp in typeof(Program).Assembly.GetTypes() 
                         where tp.Name.ToLowerInvariant().StartsWith(args[0].ToLowerInvariant()) && 

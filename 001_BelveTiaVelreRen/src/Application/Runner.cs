@@ -147,7 +147,7 @@ namespace BelveTia.VelreRen.Application
 
             // This divides by veldcount, so an empty list of free fields throws
             // DivideByZeroException.
-            var avg = (decimal)score / (decimal)veldcount;
+            var avg = (decimal)score / veldcount;
 
 
             return string.Format(CultureInfo.InvariantCulture, "{0:h\\:mm\\:ss\\.fff} {1} ({2:0.0000} avg) {3:0.0}{4} ticks/sec ({5})",

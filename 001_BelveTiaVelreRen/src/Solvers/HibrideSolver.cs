@@ -106,7 +106,7 @@ namespace BelveTia.VelreRen.Solvers
         [ExcludeFromCodeCoverage]
         private string DebugToString()
         {
-            return "HibernateSolver: " + this.Score;
+            return "HibrideSolver: " + this.Score;
         }
     }
 }

@@ -211,11 +211,11 @@ namespace BelveTia.VelreRen.Solvers {
     }
     private void SortVrijeVelden() {
       // Sorteer de velden aesthetisch, zodat de beste velden - met het minste aantal 'score-buren' - prio hebben;
-      Int32 ses = 0;
+      Int32 sortedVeldenIndex = 0;
       // SortedVrijeVelden was sized in Init from the same source; a larger count here would
       // overflow the array.
       foreach (var veld in this.Spel.Speelveld.VrijeKaarten.OrderBy(v => v.Score)) {
-        SortedVrijeVelden[ses++] = veld;
+        SortedVrijeVelden[sortedVeldenIndex++] = veld;
       }
     }
     private static Int32 GetResourceScore(Int32 kaart) {
