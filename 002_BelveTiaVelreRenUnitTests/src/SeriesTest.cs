@@ -10,7 +10,7 @@ namespace BelveTia.VelreRen.UnitTests
     public class SeriesTest
     {
         [TestMethod]
-        public void NextPermutationr_length3_6()
+        public void NextPermutation_length3_6()
         {
             // Series.CreateDistinct is assumed to return the lowest ordering, so that together
             // with the initial copy the loop visits all n! orderings, 3! = 6.
@@ -90,7 +90,7 @@ namespace BelveTia.VelreRen.UnitTests
             Assert.AreEqual(24, x.Count);
         }
         [TestMethod]
-        public void Next_length20_()
+        public void Next_length12_()
         {
             var sw = new Stopwatch();
             // This only times a full run and asserts nothing; 12! is 479,001,600 orderings, so it

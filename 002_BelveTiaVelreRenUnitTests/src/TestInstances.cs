@@ -28,14 +28,14 @@ namespace BelveTia.VelreRen.UnitTests
 		{
 			get
 			{
-				KaartType schdraadweide = new KaartType
+				KaartType schikdraadweide = new KaartType
 				{
 					Naam = "schikdraadweide",
 					Nodig = ResourceType.water | ResourceType.voedsel | ResourceType.afvalwater,
 					Levert = ResourceType.stro | ResourceType.stroom,
 					Wind = BeschikbaarType.levert
 				};
-				return schdraadweide.GetKaart();
+				return schikdraadweide.GetKaart();
 			}
 		}
 
@@ -43,13 +43,13 @@ namespace BelveTia.VelreRen.UnitTests
 		{
 			get
 			{
-				KaartType windmhuis1 = new KaartType
+				KaartType windmolen = new KaartType
 				{
 					Naam = "windmolen",
 					Levert = ResourceType.water,
 					Wind = BeschikbaarType.nodig
 				};
-				return windmhuis1.GetKaart();
+				return windmolen.GetKaart();
 			}
 		}
 
@@ -57,13 +57,13 @@ namespace BelveTia.VelreRen.UnitTests
 		{
 			get
 			{
-				KaartType waterpmp8 = new KaartType
+				KaartType waterpomp = new KaartType
 				{
 					Naam = "waterpomp",
 					Nodig = ResourceType.water,
 					Levert = ResourceType.afvalwater
 				};
-				return waterpmp8.GetKaart();
+				return waterpomp.GetKaart();
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace BelveTia.VelreRen.UnitTests
 		{
 			get
 			{
-				KaartType boomgard7 = new KaartType
+				KaartType boomgaard = new KaartType
 				{
 					Naam = "boomgaard",
 					Nodig = ResourceType.mest | ResourceType.plaagbestrijders | ResourceType.stroom,
@@ -80,7 +80,7 @@ namespace BelveTia.VelreRen.UnitTests
 					Schaduw = BeschikbaarType.levert,
 					Beschutting = BeschikbaarType.beide
 				};
-				return boomgard7.GetKaart();
+				return boomgaard.GetKaart();
 			}
 		}
 
@@ -88,7 +88,7 @@ namespace BelveTia.VelreRen.UnitTests
 		{
 			get
 			{
-				KaartType groentetn11 = new KaartType
+				KaartType groentetuin = new KaartType
 				{
 					Naam = "groentetuin",
 					Nodig = ResourceType.mest | ResourceType.plaagbestrijders | ResourceType.stroom | ResourceType.afvalwater,
@@ -96,7 +96,7 @@ namespace BelveTia.VelreRen.UnitTests
 					Zon = BeschikbaarType.nodig,
 					Beschutting = BeschikbaarType.nodig
 				};
-				return groentetn11.GetKaart();
+				return groentetuin.GetKaart();
 			}
 		}
 	}

@@ -23,8 +23,8 @@ namespace BelveTia.VelreRen.UnitTests
             // Arrange & Act
             var exp = 1;
             var tuin = new Tuin(1, 2);
-            // Raster is indexed [row, column] in the construction 1 high and 2 wide, so these two
-            // cards are horizontal neighbours.
+            // Raster is indexed [x, y] and the tuin is 1 wide and 2 high, so these two cards are
+            // vertical neighbours.
             tuin.Raster[0, 0].Kaart = TestInstances.SchikdraadWeide;
             tuin.Raster[0, 1].Kaart = TestInstances.Windmolen;
             // Placing a card alone must not change the score; it stays 0 until UpdateScore is
@@ -95,9 +95,8 @@ namespace BelveTia.VelreRen.UnitTests
             tuin.Raster[3, 1].Kaart = TestInstances.Boomgaard;
             tuin.Raster[3, 2].Kaart = TestInstances.Waterpomp;
 
-            // DebugToString prints the grid column by column, not row by row: its first line is
-            // column 0 from [0, 0] down to [3, 0], which is why the windmill at [0, 0] shows as
-            // the first item of the last line.
+            // DebugToString prints the rows from the highest y down, which is why the windmill at
+            // [0, 0] shows as the first item of the last line.
             var def = tuin.DebugToString().Replace(Environment.NewLine, "\r\n");
             Console.WriteLine(def);
             var expDef = "Score:0\r\n[schikdraadweide, 0][boomgaard, 0][boomgaard, 0][waterpomp, 0]\r\n[waterpomp, 0][huis, 0][huis, 0][boomgaard, 0]\r\n[windmolen, 0][boomgaard, 0][groentetuin, 0][boomgaard, 0]";

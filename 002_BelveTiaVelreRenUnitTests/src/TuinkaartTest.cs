@@ -62,7 +62,7 @@ namespace BelveTia.VelreRen.UnitTests
 		[TestMethod]
 		public void GetResourceScore_HuisVanHuistoevoer_3()
 		{
-			KaartType huistoevauxry = new KaartType
+			KaartType huistoevoerType = new KaartType
 			{
 				Aantal = 1,
 				Naam = "huistoevoer",
@@ -71,7 +71,7 @@ namespace BelveTia.VelreRen.UnitTests
 
 			int huis = TestInstances.Huis;
 			// Index 0 gives the value for the first copy of the card.
-			int huistoevoer = huistoevauxry.GetKaarten()[0];
+			int huistoevoer = huistoevoerType.GetKaarten()[0];
 
 			// Supplying all three of the house's needs gives one point per resource.
 			int score = Tuinkaart.GetResourceScore(huis, huistoevoer);

@@ -9,7 +9,7 @@ namespace BelveTia.VelreRen.UnitTests.Generator
 		#region Generate
 
 		[TestMethod]
-		public void Generate_10x10Plus0Seed17_Generate()
+		public void Generate_10x10Plus0Seed10_Generate()
 		{
 			// Arrange.
 			IniFilesGenerator generator = new IniFilesGenerator();
@@ -113,7 +113,7 @@ namespace BelveTia.VelreRen.UnitTests.Generator
 		}
 
 		[TestMethod]
-		public void Generate_48x39Plus40Seed172_Generate()
+		public void Generate_48x39Plus40Seed17_Generate()
 		{
 			// Arrange.
 			IniFilesGenerator generator = new IniFilesGenerator();

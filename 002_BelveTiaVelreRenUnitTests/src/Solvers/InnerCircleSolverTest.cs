@@ -42,23 +42,23 @@ namespace BelveTia.VelreRen.UnitTests.Solvers
 		[TestMethod]
 		public void Main_002x002_Plus000_()
 		{
-			string windmolenstring =
+			string resultString =
 				"Score:1\r\n" +
 				"[huis][huis]\r\n" +
 				"[k002][k001]";
 			// Folder names follow the generator's naming scheme of width, height and a signed plus
 			// value.
-			TuinAssert.ProgramDidRun(windmolenstring, tp, Dir, "002x002_+000", 60);
+			TuinAssert.ProgramDidRun(resultString, tp, Dir, "002x002_+000", 60);
 		}
 
 		[TestMethod]
 		public void Main_003x002_Plus001_()
 		{
-			string windwaterst =
+			string resultString =
 				"Score:8\r\n" +
 				"[k004][huis][huis]\r\n" +
 				"[k004][k001][k003]";
-			TuinAssert.ProgramDidRun(windwaterst, tp, Dir, "003x002_+001", 60);
+			TuinAssert.ProgramDidRun(resultString, tp, Dir, "003x002_+001", 60);
 		}
 
 		[TestMethod]
@@ -104,20 +104,20 @@ namespace BelveTia.VelreRen.UnitTests.Solvers
 		{
 			// A large plus gives more cards than cells, so the solver has to choose which cards to
 			// leave out.
-			string resul3t =
+			string resultString =
 				"Score:86\r\n" +
 				"[k006][k003][k008][k003][k008]\r\n" +
 				"[k008][k003][k008][k003][k006]\r\n" +
 				"[huis][huis][k007][k007][k007]\r\n" +
 				"[k008][k001][k008][k001][k001]";
 
-			TuinAssert.ProgramDidRun(resul3t, tp, Dir, "005x004_+029", 60);
+			TuinAssert.ProgramDidRun(resultString, tp, Dir, "005x004_+029", 60);
 		}
 
 		[TestMethod]
 		public void Main_010x010_Plus000_()
 		{
-			string resul2t =
+			string resultString =
 				"Score:540\r\n" +
 				"[k002][k001][k001][k001][k001][k002][k011][k015][k011][k015]\r\n" +
 				"[k004][k006][k014][k006][k004][k006][k011][k005][k013][k005]\r\n" +
@@ -129,14 +129,14 @@ namespace BelveTia.VelreRen.UnitTests.Solvers
 				"[k004][k009][k010][k008][k010][k012][k017][k003][k011][k011]\r\n" +
 				"[k003][k008][k014][k006][k010][k008][k004][k008][k005][k015]\r\n" +
 				"[k002][k011][k005][k008][k001][k001][k001][k001][k011][k011]";
-			TuinAssert.ProgramDidRun(resul2t, tp, Dir, "010x010_+000", 60);
+			TuinAssert.ProgramDidRun(resultString, tp, Dir, "010x010_+000", 60);
 		}
 
 		[TestMethod]
 		[Ignore("Expects the layout at which the 60-second limit cut the search on a slower machine.")]
 		public void Main_017x013_Plus020_()
 		{
-			string resul2t =
+			string resultString =
 				"Score:1318\r\n" +
 				"[k031][k030][k001][k030][k016][k004][k020][k028][k015][k025][k020][k028][k015][k004][k015][k028][k026]\r\n" +
 				"[k031][k015][k015][k001][k015][k025][k020][k023][k027][k004][k020][k023][k027][k004][k020][k005][k015]\r\n" +
@@ -151,7 +151,7 @@ namespace BelveTia.VelreRen.UnitTests.Solvers
 				"[k025][k016][k025][k029][k005][k029][k005][k025][k005][k012][k012][k012][k012][k015][k016][k016][k025]\r\n" +
 				"[k030][k015][k021][k029][k021][k029][k021][k029][k005][k029][k028][k003][k028][k028][k002][k009][k009]\r\n" +
 				"[k019][k026][k021][k026][k021][k029][k021][k029][k021][k029][k021][k018][k018][k016][k002][k010][k009]";
-			TuinAssert.ProgramDidRun(resul2t, tp, Dir, "017x013_+020", 60);
+			TuinAssert.ProgramDidRun(resultString, tp, Dir, "017x013_+020", 60);
 		}
 
 		[TestMethod]
