@@ -73,15 +73,14 @@ namespace BelveTia.VelreRen.UnitTests.Generator
 			{
 				foreach (KaartType kaart in ktypes)
 				{
-					tmpKaart = kaart;
-					sw.WriteLine("[{0}]", tmpKaart.Naam);
-					sw.WriteLine("aantal={0}", tmpKaart.Aantal);
-					sw.WriteLine("input={0}", ToString(tmpKaart.Nodig));
-					sw.WriteLine("output={0}", ToString(tmpKaart.Levert));
-					sw.WriteLine("zon={0}", ToString(tmpKaart.Zon));
-					sw.WriteLine("schaduw={0}", ToString(tmpKaart.Schaduw));
-					sw.WriteLine("wind={0}", ToString(tmpKaart.Wind));
-					sw.WriteLine("windbeschutting={0}", ToString(tmpKaart.Beschutting));
+					sw.WriteLine("[{0}]", kaart.Naam);
+					sw.WriteLine("aantal={0}", kaart.Aantal);
+					sw.WriteLine("input={0}", ToString(kaart.Nodig));
+					sw.WriteLine("output={0}", ToString(kaart.Levert));
+					sw.WriteLine("zon={0}", ToString(kaart.Zon));
+					sw.WriteLine("schaduw={0}", ToString(kaart.Schaduw));
+					sw.WriteLine("wind={0}", ToString(kaart.Wind));
+					sw.WriteLine("windbeschutting={0}", ToString(kaart.Beschutting));
 					sw.WriteLine();
 				}
 			}
