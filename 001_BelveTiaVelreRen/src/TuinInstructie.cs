@@ -68,7 +68,7 @@ namespace BelveTia.VelreRen
                 }
                 else if (val.Length > 0)
                 {
-                    // kassa / levert
+                    // input / output
                     ResourceType resources = ResourceType.geen;
                     foreach (var v in val.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                     {
